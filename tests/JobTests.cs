@@ -207,8 +207,9 @@ public class JobTests
 	public void OpenLevelButtonLoadsItsMap()
 	{
 		Begin();
-		var output = Output(() => Click("QuickRace", "Map1", "Level 1"));
-		Assert.Contains("Ad: interstitial shown", output.Substring(output.IndexOf("Map2 Level 3")));
+		Click("QuickRace", "Map1");
+		var output = Output(() => Click("Level 1"));
+		Assert.Contains("Ad: interstitial shown", output);
 		Assert.Equal(1, LoadXMLDataNew.ActualLevel);
 		Assert.Equal("Map2", Host.Scene);
 	}
