@@ -30,14 +30,7 @@ public static class Program
 		string line;
 		while (!Host.Quitting && (line = Console.ReadLine()) != null)
 		{
-			try
-			{
-				Handle(line);
-			}
-			catch (Exception e)
-			{
-				Console.WriteLine(e.GetType().Name + ": " + e.Message);
-			}
+			Host.Try(() => Handle(line));
 			Frames(FramesPerLine);
 			Console.WriteLine(View());
 		}

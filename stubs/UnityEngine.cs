@@ -362,7 +362,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		private static void Try(Action action)
+		/// <summary>
+		/// Runs a script's code; an exception is printed in one line and the host goes on, as the engine does.
+		/// </summary>
+		public static void Try(Action action)
 		{
 			try
 			{
