@@ -40,9 +40,9 @@ public class ControllerSettings : MonoBehaviour
 			SteeringType = ControllType.BrakeWheelSteer;
 		}
 
-		// Disable sound.
+		// Disable sound; with no stored Music the music was never turned off.
 
-		if(PlayerPrefs.GetInt("Music") == 0)
+		if(PlayerPrefs.GetInt("Music", 1) == 0)
 		{
 			GameCamera.GetComponent<AudioListener>().enabled = false;
 		}

@@ -335,10 +335,11 @@ public class MenuClicksHandler : MonoBehaviour
 	/// </summary>
 	public void BackgroundMusicOn()
 	{
-		// Only acts when music is off; it writes the DisableMusic key, not the Music key.
+		// Only acts when music is off; it stores Music 1 as TurnMusicOn does, and DisableMusic 1.
 		if(Music.activeSelf == false)
 		{
 			PlayerPrefs.SetInt("DisableMusic",1);
+			PlayerPrefs.SetInt("Music", 1);
 			Music.SetActive(true);
 			_helperFunctions.EnableDisable(MusicOn,true);
 			_helperFunctions.EnableDisable(MusicOff,false);
@@ -452,8 +453,7 @@ public class MenuClicksHandler : MonoBehaviour
 		SelectionMap2.localPosition = new Vector3(1129.0f,SelectionMap2.localPosition.y);
 		TweenPosition.Begin(SelectionMapBar.gameObject,1.0f, new Vector3(SelectionMapBar.localPosition.x,380.0f));
 		TweenPosition.Begin(SelectionMap1.gameObject,1.0f, new Vector3(-354,SelectionMap1.localPosition.y));
-		// The target y is taken from SelectionMap1, not SelectionMap2.
-		TweenPosition.Begin(SelectionMap2.gameObject,1.0f, new Vector3(390,SelectionMap1.localPosition.y));
+		TweenPosition.Begin(SelectionMap2.gameObject,1.0f, new Vector3(390,SelectionMap2.localPosition.y));
 	}
 
 	/// <summary>

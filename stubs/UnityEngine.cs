@@ -145,6 +145,11 @@ namespace UnityEngine
 			return value;
 		}
 
+		public static int GetInt(string key, int defaultValue)
+		{
+			return HasKey(key) ? GetInt(key) : defaultValue;
+		}
+
 		public static void SetInt(string key, int value)
 		{
 			SetString(key, value.ToString());

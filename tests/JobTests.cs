@@ -280,5 +280,8 @@ public class JobTests
 		PlayerPrefs.SetInt("Music", 1);
 		LoadRace(0, 1);
 		Assert.EndsWith("controls BrakeWheel_Steer, sensitivity 0; listener on", Program.View());
+		PlayerPrefs.DeleteKey("Music");
+		LoadRace(0, 1);
+		Assert.EndsWith("listener on", Program.View());
 	}
 }
