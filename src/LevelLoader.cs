@@ -7,12 +7,12 @@ public class LevelLoader : MonoBehaviour
 	public GameObject LoadingWindow;
 	public GameObject SelectionWindow;
 
-	private HelperFunctions _helperFuntions;
+	private HelperFunctions _helperFunctions;
 	private UIButton _uiButton;
 
 	void Awake()
 	{
-		_helperFuntions = new HelperFunctions();
+		_helperFunctions = new HelperFunctions();
 		_uiButton = gameObject.GetComponent<UIButton>();
 		// Assumes the button sits two levels below the selection window in the hierarchy.
 		SelectionWindow = gameObject.transform.parent.transform.parent.transform.gameObject;
@@ -48,8 +48,8 @@ public class LevelLoader : MonoBehaviour
 		AdmobAd.Instance().LoadInterstitialAd(true);
 		// Must be set before the scene loads, since LevelManager reads this static in Awake.
 		LoadXMLDataNew.ActualLevel = LevelNo;
-		_helperFuntions.EnableDisable(SelectionWindow,false);
-		_helperFuntions.EnableDisable(LoadingWindow,true);
+		_helperFunctions.EnableDisable(SelectionWindow,false);
+		_helperFunctions.EnableDisable(LoadingWindow,true);
 		LoadingWindow.GetComponent<LoadingProgress>().LoadLevelWithProgress(MapName);
 	}
 
