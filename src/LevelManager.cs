@@ -16,11 +16,11 @@ public class LevelManager : MonoBehaviour
 		{
 			// ActualLevel is 1-based, so level 1 reads index 0; a value of 0 or past the level
 			// count throws.
-			RaceManager.RacePlayers = System.Convert.ToInt32(LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].TotalPlayers);
-			RaceManager.RaceLaps = System.Convert.ToInt32(LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].Laps);
+			RaceManager.RacePlayers = LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].TotalPlayers;
+			RaceManager.RaceLaps = LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].Laps;
 			
 			// Racetype 0 means Circuit; every other value means LapKnockout.
-			if(System.Convert.ToInt32(LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].Racetype) == 0)
+			if(LevelData.XmlData.GameData.Map[0].level[LoadXMLDataNew.ActualLevel-1].Racetype == 0)
 			{
 				RaceManager.RaceType =  RaceTypeEnum.Circuit;
 			}
@@ -31,10 +31,10 @@ public class LevelManager : MonoBehaviour
 		}
 		else if (PlayerPrefs.GetInt("Map") == 1)
 		{
-			RaceManager.RacePlayers = System.Convert.ToInt32(LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].TotalPlayers);
-			RaceManager.RaceLaps = System.Convert.ToInt32(LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].Laps);
+			RaceManager.RacePlayers = LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].TotalPlayers;
+			RaceManager.RaceLaps = LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].Laps;
 			
-			if(System.Convert.ToInt32(LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].Racetype) == 0)
+			if(LevelData.XmlData.GameData.Map[1].level[LoadXMLDataNew.ActualLevel-1].Racetype == 0)
 			{
 				RaceManager.RaceType =  RaceTypeEnum.Circuit;
 			}
