@@ -18,7 +18,7 @@ public class HelperFunctions
 	/// </summary>
 	IEnumerator DisplayLoadingScreen(string level) 
 	{
-		AsyncOperation async = Application.LoadLevelAsync(level);
+		Application.LoadLevelAsync(level);
 		yield return null;
 	}
 }
