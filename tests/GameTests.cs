@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test runs the scenes that the example builds, with the engine stand-in's frames.
-public class JobTests
+public class GameTests
 {
 	static void Begin()
 	{
